@@ -1560,13 +1560,12 @@ namespace X8Pro
             }
             else if (str.Length >= 64)
             {
-                this.DebugHexString(str);
                 str = str.Substring(0, 64);
                 string str2 = "";
                 string str3 = "";
                 for (int i = 0; i < 64; i++)
                 {
-                    int num2 = this.Asc(str.Substring(0, 1));
+                    int num2 = this.Asc(str.Substring(i, 1));
                     if ((num2 > 255) || (num2 < 0))
                     {
                         string str4 = string.Concat(new object[] { "#", i, " = ", num2.ToString(), " {Should be 0<=X<=255}" });
@@ -1774,7 +1773,7 @@ namespace X8Pro
                             bool flag2 = false;
                             for (int j = 0; (j < 8) && ((j * 8) < this.bacomportbuffer.Length); j++)
                             {
-                                int num5 = this.bacomportbuffer[j * 8];
+                                int num5 = this.bacomportbuffer[(j * 8) + 1];
                                 if (((num5 & 0x10) > 0) && (num5 > 0x10))
                                 {
                                     flag2 = true;
