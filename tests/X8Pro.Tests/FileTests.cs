@@ -9,6 +9,23 @@ namespace X8Pro.Tests
         private string stringfile = Path.Combine(Path.GetTempPath(), "x8pro-file.x8s");
 
         [Fact]
+        public void SavedFileReadsBackUnchanged()
+        {
+            using (Form1 form = new Form1())
+            {
+                string stringsaved = "";
+                for (int i = 0; i < 64; i++)
+                {
+                    stringsaved += (char)(i * 4);
+                }
+                form.SaveSettingsToFile(this.stringfile, stringsaved);
+                string stringsettings = null;
+                form.LoadSettingsFromFile(ref this.stringfile, ref stringsettings);
+                Assert.Equal(stringsaved, stringsettings);
+            }
+        }
+
+        [Fact]
         public void FileWithCharacterAbove255IsRefused()
         {
             using (Form1 form = new Form1())

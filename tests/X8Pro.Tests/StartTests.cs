@@ -10,7 +10,6 @@ namespace X8Pro.Tests
         [Fact]
         public void StartsWithDefaultsWhenNoLastFile()
         {
-            Ui.Setting("LastFile", "");
             using (Form1 form = Ui.Start())
             {
                 Assert.True(form.Visible);
@@ -30,9 +29,8 @@ namespace X8Pro.Tests
             using (Form1 form = new Form1())
             {
                 form.SaveSettingsToFile(stringfile, form.GetDefaultSettingString().Remove(8, 1).Insert(8, "\u000c"));
-                form.SaveAppSetting("LastFile", stringfile);
             }
-            using (Form1 form = Ui.Start())
+            using (Form1 form = Ui.Start(stringfile))
             {
                 Assert.Equal("1: Momentary", Ui.Find<Button>(form, "buttonone").Text);
                 Assert.Equal("2: Latched Toggle", Ui.Find<Button>(form, "buttontwo").Text);

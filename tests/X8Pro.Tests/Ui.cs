@@ -14,9 +14,10 @@ namespace X8Pro.Tests
             }
         }
 
-        // A new Form1, shown so that its Load runs, as Program.Main starts it.
-        public static Form1 Start()
+        // A new Form1, shown so that its Load runs (loading stringlastfile, else the defaults), as Program.Main starts it.
+        public static Form1 Start(string stringlastfile = "")
         {
+            Setting("LastFile", stringlastfile);
             Form1 form = new Form1();
             form.Show();
             Application.DoEvents();
