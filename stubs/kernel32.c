@@ -74,18 +74,15 @@ static char *keyvalue(const char *line, const char *key, char *copy)
 int GetPrivateProfileString(const char *section, const char *key, const char *def, char *buffer, int size, const char *file)
 {
     static char lines[MAXLINES][LINESIZE];
-    char copy[LINESIZE];
+    char copy[LINESIZE], *found = NULL;
     const char *value = def ? def : "";
     int n = readlines(file, lines), i, insection = 0, len;
-    for (i = 0; i < n; i++)
+    for (i = 0; i < n && !found; i++)
     {
         if (issection(lines[i], NULL))
             insection = issection(lines[i], section);
-        else if (insection && keyvalue(lines[i], key, copy))
-        {
-            value = keyvalue(lines[i], key, copy);
-            break;
-        }
+        else if (insection && (found = keyvalue(lines[i], key, copy)))
+            value = found;
     }
     if (size <= 0)
         return 0;
