@@ -1570,7 +1570,7 @@ namespace X8Pro
                     {
                         string str4 = string.Concat(new object[] { "#", i, " = ", num2.ToString(), " {Should be 0<=X<=255}" });
                         this.LineOut("LoadSettingsFromFile " + str4);
-                        str3 = str3 + str4 + "\\r\\n";
+                        str3 = str3 + str4 + "\r\n";
                         str2 = str2 + this.Chr(0);
                     }
                     else
@@ -1580,7 +1580,7 @@ namespace X8Pro
                 }
                 if (str2.CompareTo(str) != 0)
                 {
-                    this.MsgOut("LoadSettingsFromFile", "The data file has invalid data and cannot be loaded.\\r\\nInvalid Characters: \\r\\n" + str3);
+                    this.MsgOut("LoadSettingsFromFile", "The data file has invalid data and cannot be loaded.\r\nInvalid Characters: \r\n" + str3);
                     str = this.GetDefaultSettingString();
                 }
             }
@@ -3427,7 +3427,7 @@ namespace X8Pro
 
         private void aboutXProToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("Brivolio X8 Proportional Controller Setup Utility\r\nVersion" + this.GetApplicationVersionString() + "\r\n\r\nExample Controls Company\r\n100 Main St\r\nPO Box 100\r\nAnytown, USA  00000\r\n555-0100\r\n555-0101 Fax\r\nwww.controls.example\r\nsales@controls.example", "X8Pro " + this.GetApplicationVersionString());
+            MessageBox.Show("Brivolio X8 Proportional Controller Setup Utility\r\n" + this.GetApplicationVersionString() + "\r\n\r\nExample Controls Company\r\n100 Main St\r\nPO Box 100\r\nAnytown, USA  00000\r\n555-0100\r\n555-0101 Fax\r\nwww.controls.example\r\nsales@controls.example", "X8Pro " + this.GetApplicationVersionString());
         }
 
         private void openFileToolStripMenuItem_Click(object sender, EventArgs e)
