@@ -845,7 +845,7 @@ namespace X8Pro
                     {
                         flag = true;
                     }
-                    if (flag && this.CheckForApplicationUpdate(true, "http://www.controls.example/SupportDocs/x8pro-version.txt", "", ref boolshutdownprogram))
+                    if (flag && this.CheckForApplicationUpdate(true, "https://www.controls.example/SupportDocs/x8pro-version.txt", "", ref boolshutdownprogram))
                     {
                         this.label_updateavailable.Visible = true;
                     }
@@ -921,7 +921,7 @@ namespace X8Pro
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             bool boolshutdownprogram = false;
-            this.CheckForApplicationUpdate(false, "http://www.controls.example/SupportDocs/x8pro-version.txt", "http://www.controls.example/SupportDocs/x8pro-setup.", ref boolshutdownprogram);
+            this.CheckForApplicationUpdate(false, "https://www.controls.example/SupportDocs/x8pro-version.txt", "https://www.controls.example/SupportDocs/x8pro-setup.", ref boolshutdownprogram);
             if (boolshutdownprogram)
             {
                 base.Close();
@@ -942,16 +942,21 @@ namespace X8Pro
                 if ((response.StatusDescription.ToLower().CompareTo("ok") != 0) && !boolsilent)
                 {
                     this.MsgOut("CheckForApplicationUpdate", "StatusDescription = " + response.StatusDescription);
+                    response.Close();
                     return false;
                 }
                 if ((response.StatusDescription.ToLower().CompareTo("ok") != 0) && boolsilent)
                 {
                     this.LineOut("CheckForApplicationUpdate, StatusDescription = " + response.StatusDescription);
+                    response.Close();
                     return false;
                 }
                 Stream responseStream = response.GetResponseStream();
                 StreamReader reader = new StreamReader(responseStream);
                 string strVersionLatest = reader.ReadToEnd().Trim();
+                reader.Close();
+                responseStream.Close();
+                response.Close();
                 bool flag3 = false;
                 char[] separator = new char[] { '.' };
                 string[] strArray = strVersionLatest.Split(separator);
@@ -977,25 +982,23 @@ namespace X8Pro
                 int num2 = int.Parse(strArray[1], NumberStyles.Any);
                 int num3 = int.Parse(strArray[2], NumberStyles.Any);
                 int num4 = int.Parse(strArray[3], NumberStyles.Any);
-                if (num > Assembly.GetExecutingAssembly().GetName().Version.Major)
+                Version version = Assembly.GetExecutingAssembly().GetName().Version;
+                if (num > version.Major)
                 {
                     flag3 = true;
                 }
-                if (num2 > Assembly.GetExecutingAssembly().GetName().Version.Minor)
+                if ((num == version.Major) && (num2 > version.Minor))
                 {
                     flag3 = true;
                 }
-                if (num3 > Assembly.GetExecutingAssembly().GetName().Version.Build)
+                if ((num == version.Major) && (num2 == version.Minor) && (num3 > version.Build))
                 {
                     flag3 = true;
                 }
-                if (num4 > Assembly.GetExecutingAssembly().GetName().Version.Revision)
+                if ((num == version.Major) && (num2 == version.Minor) && (num3 == version.Build) && (num4 > version.Revision))
                 {
                     flag3 = true;
                 }
-                reader.Close();
-                responseStream.Close();
-                response.Close();
                 bool flag4 = true;
                 if (flag3 && !boolsilent)
                 {
@@ -1552,7 +1555,14 @@ namespace X8Pro
         {
             string str = null;
             BinaryReader reader = new BinaryReader(File.Open(stringfile, FileMode.Open));
-            str = reader.ReadString();
+            try
+            {
+                str = reader.ReadString();
+            }
+            catch (Exception exception)
+            {
+                this.MsgOut("LoadSettingsFromFile", exception);
+            }
             reader.Close();
             if (str == null)
             {
@@ -1771,7 +1781,7 @@ namespace X8Pro
                                 }
                             }
                             bool flag2 = false;
-                            for (int j = 0; (j < 8) && ((j * 8) < this.bacomportbuffer.Length); j++)
+                            for (int j = 0; (j < 8) && (((j * 8) + 1) < this.bacomportbuffer.Length); j++)
                             {
                                 int num5 = this.bacomportbuffer[(j * 8) + 1];
                                 if (((num5 & 0x10) > 0) && (num5 > 0x10))
@@ -2060,7 +2070,7 @@ namespace X8Pro
 
         public bool mkDirs(string sPath)
         {
-            if (sPath.EndsWith(@"\"))
+            if (!sPath.EndsWith(@"\"))
             {
                 sPath = string.Format(@"{0}\", sPath);
             }
@@ -2197,8 +2207,8 @@ namespace X8Pro
                 message.To.Add(stringto);
                 message.Subject = stringsubject;
                 message.Body = stringbody;
-                string username = "login@controls.example";
-                NetworkCredential credentials = new NetworkCredential(username, "<smtp-password>");
+                string username = this.GetAppSetting("MailLogin", "");
+                NetworkCredential credentials = new NetworkCredential(username, this.GetAppSetting("MailPassword", ""));
                 SmtpClient client = new SmtpClient("mail.controls.example");
                 client.UseDefaultCredentials = false;
                 client.Credentials = credentials;

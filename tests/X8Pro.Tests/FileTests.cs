@@ -26,12 +26,16 @@ namespace X8Pro.Tests
         }
 
         [Fact]
-        public void FileWithCharacterAbove255IsRefused()
+        public void FileWithCharacterAbove255OrEmptyIsRefused()
         {
             using (Form1 form = new Form1())
             {
                 form.SaveSettingsToFile(this.stringfile, form.GetDefaultSettingString().Remove(5, 1).Insert(5, "\u0141"));
                 string stringsettings = null;
+                Assert.Equal(new[] { "LoadSettingsFromFile" }, Ui.Answer(() => form.LoadSettingsFromFile(ref this.stringfile, ref stringsettings), DialogResult.OK));
+                Assert.Equal(form.GetDefaultSettingString(), stringsettings);
+                File.WriteAllBytes(this.stringfile, new byte[0]);
+                stringsettings = null;
                 Assert.Equal(new[] { "LoadSettingsFromFile" }, Ui.Answer(() => form.LoadSettingsFromFile(ref this.stringfile, ref stringsettings), DialogResult.OK));
                 Assert.Equal(form.GetDefaultSettingString(), stringsettings);
             }
