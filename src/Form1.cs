@@ -108,7 +108,7 @@ namespace X8Pro
         {
             this.InitializeComponent();
             this.VerifyAndCreateAppDataFolders();
-            string str = string.Concat(new object[] { Application.ExecutablePath.ToString(), "-", this.GetThisComputerName().ToString().ToLower(), ".ini" });
+            string str = Application.ExecutablePath + "-" + this.GetThisComputerName().ToLower() + ".ini";
             string applicationSettingsFilePath = this.GetApplicationSettingsFilePath();
             FileInfo fiexistingfile = new FileInfo(applicationSettingsFilePath);
             if (!fiexistingfile.Exists)
@@ -958,8 +958,7 @@ namespace X8Pro
                 responseStream.Close();
                 response.Close();
                 bool flag3 = false;
-                char[] separator = new char[] { '.' };
-                string[] strArray = strVersionLatest.Split(separator);
+                string[] strArray = strVersionLatest.Split('.');
                 if (strArray.Length != 4)
                 {
                     throw new FormatException("Unexpected version format: " + strVersionLatest);
@@ -999,11 +998,10 @@ namespace X8Pro
                 {
                     flag3 = true;
                 }
-                bool flag4 = true;
                 if (flag3 && !boolsilent)
                 {
                     string text = "There is a newer version of the application available - do you want to download and install it at this time?\r\n\r\nFollow the prompts in the web browser as necessary to download and install the updated application.  A reboot may be necessary if files to be updated are in use during the install.";
-                    if (flag4 && (MessageBox.Show(text, "Check for Application Update", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.Yes))
+                    if (MessageBox.Show(text, "Check for Application Update", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
                         string str5 = stringinstallfile + strVersionLatest + ".msi";
                         str5 = str5.Replace("\n", "");
@@ -1243,8 +1241,9 @@ namespace X8Pro
         public int GetFunctionInteger()
         {
             int num = (this.intcurrentitem - 1) * 8;
-            int intvalue = -1;
+            int intvalue;
             if (64 == this.stringcurrentdata.Length)
+
             {
                 intvalue = this.Asc(this.stringcurrentdata.Substring(num, 1));
             }
@@ -1428,8 +1427,7 @@ namespace X8Pro
             string str = "";
             foreach (char ch in stringin)
             {
-                int num = ch;
-                str = str + string.Format("{0:x2}", Convert.ToUInt32(num.ToString())) + " ";
+                str = str + string.Format("{0:x2}", (int)ch) + " ";
             }
             return str;
         }
@@ -1450,36 +1448,36 @@ namespace X8Pro
         {
             string str = "ERROR ===================================== ";
             string str2 = "";
-            this.LineOut(str.ToString());
+            this.LineOut(str);
             if (stringFunction != null)
             {
-                str2 = "Function:  " + stringFunction.ToString();
+                str2 = "Function:  " + stringFunction;
                 str = str + "\r\n" + str2;
-                this.LineOut(str2.ToString());
+                this.LineOut(str2);
             }
             if (e.Message != null)
             {
-                str2 = "Error:  " + e.Message.ToString();
+                str2 = "Error:  " + e.Message;
                 str = str + "\r\n" + str2;
-                this.LineOut(str2.ToString());
+                this.LineOut(str2);
             }
             if (e.InnerException != null)
             {
                 str2 = "InnerException:  " + e.InnerException.ToString();
                 str = str + "\r\n" + str2;
-                this.LineOut(str2.ToString());
+                this.LineOut(str2);
             }
             if (e.TargetSite != null)
             {
                 str2 = "TargetSite:  " + e.TargetSite.ToString();
                 str = str + "\r\n" + str2;
-                this.LineOut(str2.ToString());
+                this.LineOut(str2);
             }
             if (e.Source != null)
             {
-                str2 = "Source:  " + e.Source.ToString();
+                str2 = "Source:  " + e.Source;
                 str = str + "\r\n" + str2;
-                this.LineOut(str2.ToString());
+                this.LineOut(str2);
             }
             return str;
         }
@@ -1652,7 +1650,6 @@ namespace X8Pro
                     else
                     {
                         int num2 = 0;
-                        num2 = 0;
                         while ((num2 < 500) && (this.bacomportbuffer.Length < 0x22))
                         {
                             num2++;
@@ -1743,7 +1740,6 @@ namespace X8Pro
                                 this.CloseSerialPort(this.serialPort1);
                                 return;
                             }
-                            num2 = 0;
                             num2 = 0;
                             while ((num2 < 500) && (this.bacomportbuffer.Length < 0x42))
                             {
@@ -1938,7 +1934,6 @@ namespace X8Pro
                             return;
                         }
                         num = 0;
-                        num = 0;
                         while ((num < 500) && (this.bacomportbuffer.Length < 0x41))
                         {
                             num++;
@@ -2010,7 +2005,7 @@ namespace X8Pro
             string str = "";
             for (int i = 0; i < byteArray.Length; i++)
             {
-                str = str + this.Chr(int.Parse(byteArray[i].ToString()));
+                str = str + this.Chr(byteArray[i]);
             }
             return str;
         }
@@ -2050,20 +2045,17 @@ namespace X8Pro
 
         public bool VerifyAndCreateAppDataFolders()
         {
-            string className = "VerifyAndCreateAppDataFolders";
-            bool flag = true;
             try
             {
-                DirectoryInfo info = new DirectoryInfo(this.GetApplicationDataFolderPath());
-                if (!info.Exists)
+                if (!new DirectoryInfo(this.GetApplicationDataFolderPath()).Exists)
                 {
                     this.mkDirs(this.GetApplicationDataFolderPath());
                 }
-                return flag;
+                return true;
             }
             catch (Exception exception)
             {
-                this.LineOut(className, exception);
+                this.LineOut("VerifyAndCreateAppDataFolders", exception);
                 return false;
             }
         }
@@ -2126,9 +2118,7 @@ namespace X8Pro
             }
             catch (Exception exception)
             {
-                string str = "";
-                str = "Error Opening Port " + sspport.PortName.ToString();
-                this.MsgOut("OpenSerialPort() " + str, exception);
+                this.MsgOut("OpenSerialPort() Error Opening Port " + sspport.PortName, exception);
             }
             return false;
         }
@@ -2152,9 +2142,7 @@ namespace X8Pro
             }
             catch (Exception exception)
             {
-                string str = "";
-                str = "Error Closing Port " + sspport.PortName.ToString();
-                this.LineOut("CloseSerialPort() " + str, exception);
+                this.LineOut("CloseSerialPort() Error Closing Port " + sspport.PortName, exception);
             }
         }
 
@@ -2267,8 +2255,7 @@ namespace X8Pro
 
         public int Asc(string stringin)
         {
-            char[] buffer = new char[1] { stringin[0] };
-            return buffer[0];
+            return stringin[0];
         }
 
         public string GetApplicationFolder()
@@ -2278,7 +2265,7 @@ namespace X8Pro
 
         public string GetThisComputerName()
         {
-            return Environment.MachineName.ToString();
+            return Environment.MachineName;
         }
 
         public string GetApplicationVersionString()
@@ -2288,19 +2275,17 @@ namespace X8Pro
 
         public static string GetApplicationNameString()
         {
-            return string.Format("{0}", Assembly.GetExecutingAssembly().GetName().Name);
+            return Assembly.GetExecutingAssembly().GetName().Name;
         }
 
         public string GetApplicationSettingsFilePath()
         {
-            string applicationDataFolderPath = this.GetApplicationDataFolderPath();
-            return (applicationDataFolderPath + this.GetApplicationSettingsFileNameOnly());
+            return this.GetApplicationDataFolderPath() + this.GetApplicationSettingsFileNameOnly();
         }
 
         public string GetApplicationSettingsFileNameOnly()
         {
-            string str = GetApplicationNameString();
-            return (str + "-settings.binx");
+            return GetApplicationNameString() + "-settings.binx";
         }
 
         public string GetApplicationDataFolderPath()
@@ -2311,7 +2296,7 @@ namespace X8Pro
         public string GetAppSetting(string stringsettingname, string stringdefaultvalue)
         {
             StringBuilder retVal = new StringBuilder(0xff);
-            GetPrivateProfileString("Main", stringsettingname.ToString(), stringdefaultvalue, retVal, 0xff, this.GetApplicationSettingsFilePath());
+            GetPrivateProfileString("Main", stringsettingname, stringdefaultvalue, retVal, 0xff, this.GetApplicationSettingsFilePath());
             return retVal.ToString();
         }
 
@@ -2319,23 +2304,19 @@ namespace X8Pro
         private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
         public long SaveAppSetting(string stringsettingname, string stringsettingvalue)
         {
-            return WritePrivateProfileString("Main", stringsettingname.ToString(), stringsettingvalue.ToString(), this.GetApplicationSettingsFilePath());
+            return WritePrivateProfileString("Main", stringsettingname, stringsettingvalue, this.GetApplicationSettingsFilePath());
         }
 
         private void serialPort1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             try
             {
-                byte[] buffer2;
                 int bytesToRead = this.serialPort1.BytesToRead;
                 byte[] buffer = new byte[bytesToRead];
                 this.serialPort1.Read(buffer, 0, bytesToRead);
                 if (this.bacomportbuffer.Length > 0)
                 {
-                    buffer2 = new byte[this.bacomportbuffer.Length];
-                    this.bacomportbuffer.CopyTo(buffer2, 0);
-                    this.bacomportbuffer = new byte[bytesToRead + this.bacomportbuffer.Length];
-                    this.bacomportbuffer = this.ByteArrayConcatenate(buffer2, buffer);
+                    this.bacomportbuffer = this.ByteArrayConcatenate(this.bacomportbuffer, buffer);
                 }
                 else
                 {
@@ -2833,8 +2814,7 @@ namespace X8Pro
                 }
                 this.LineOut("UpdateCurrent: CURRENT DATA ...");
                 this.DebugHexString(this.stringcurrentdata);
-                int num2 = -1;
-                num2 = flag ? (intnewcmd | 0x10) : (intnewcmd & 0xef);
+                int num2 = flag ? (intnewcmd | 0x10) : (intnewcmd & 0xef);
                 if (64 == this.stringcurrentdata.Length)
                 {
                     switch (intnewcmd)
