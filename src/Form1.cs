@@ -1551,64 +1551,64 @@ namespace X8Pro
 
         public void LoadSettingsFromFile(ref string stringfile, ref string stringsettings)
         {
-            string str = null;
+            string stringread = null;
             BinaryReader reader = new BinaryReader(File.Open(stringfile, FileMode.Open));
             try
             {
-                str = reader.ReadString();
+                stringread = reader.ReadString();
             }
             catch (Exception exception)
             {
                 this.MsgOut("LoadSettingsFromFile", exception);
             }
             reader.Close();
-            if (str == null)
+            if (stringread == null)
             {
-                str = this.GetDefaultSettingString();
+                stringread = this.GetDefaultSettingString();
             }
-            else if (str.Length >= 64)
+            else if (stringread.Length >= 64)
             {
-                str = str.Substring(0, 64);
-                string str2 = "";
-                string str3 = "";
+                stringread = stringread.Substring(0, 64);
+                string stringchecked = "";
+                string stringinvalid = "";
                 for (int i = 0; i < 64; i++)
                 {
-                    int num2 = this.Asc(str.Substring(i, 1));
-                    if ((num2 > 255) || (num2 < 0))
+                    int intchar = this.Asc(stringread.Substring(i, 1));
+                    if ((intchar > 255) || (intchar < 0))
                     {
-                        string str4 = string.Concat(new object[] { "#", i, " = ", num2.ToString(), " {Should be 0<=X<=255}" });
-                        this.LineOut("LoadSettingsFromFile " + str4);
-                        str3 = str3 + str4 + "\r\n";
-                        str2 = str2 + this.Chr(0);
+                        string stringinvalidchar = "#" + i + " = " + intchar + " {Should be 0<=X<=255}";
+                        this.LineOut("LoadSettingsFromFile " + stringinvalidchar);
+                        stringinvalid = stringinvalid + stringinvalidchar + "\r\n";
+                        stringchecked = stringchecked + this.Chr(0);
                     }
                     else
                     {
-                        str2 = str2 + str.Substring(i, 1);
+                        stringchecked = stringchecked + stringread.Substring(i, 1);
                     }
                 }
-                if (str2.CompareTo(str) != 0)
+                if (stringchecked.CompareTo(stringread) != 0)
                 {
-                    this.MsgOut("LoadSettingsFromFile", "The data file has invalid data and cannot be loaded.\r\nInvalid Characters: \r\n" + str3);
-                    str = this.GetDefaultSettingString();
+                    this.MsgOut("LoadSettingsFromFile", "The data file has invalid data and cannot be loaded.\r\nInvalid Characters: \r\n" + stringinvalid);
+                    stringread = this.GetDefaultSettingString();
                 }
             }
-            else if (32 == str.Length)
+            else if (32 == stringread.Length)
             {
-                string str5 = "";
+                string stringwidened = "";
                 for (int j = 0; j < 8; j++)
                 {
-                    str5 = str5 + str.Substring(j * 4, 4) + this.Chr(0) + this.Chr(0) + this.Chr(0) + this.Chr(0);
+                    stringwidened = stringwidened + stringread.Substring(j * 4, 4) + this.Chr(0) + this.Chr(0) + this.Chr(0) + this.Chr(0);
                 }
                 BinaryWriter writer = new BinaryWriter(File.Open(stringfile, FileMode.Create));
-                writer.Write(str5);
+                writer.Write(stringwidened);
                 writer.Close();
-                str = str5;
+                stringread = stringwidened;
             }
             else
             {
-                str = this.GetDefaultSettingString();
+                stringread = this.GetDefaultSettingString();
             }
-            stringsettings = str;
+            stringsettings = stringread;
             this.LineOut("SETTINGS FROM LINE - 1");
             this.DebugHexString(stringsettings);
         }
@@ -1622,7 +1622,6 @@ namespace X8Pro
 
         public void SendSettings()
         {
-            string str = "";
             if (0 == this.combocomport.Items.Count)
             {
                 this.MsgOut("Send Settings", "There are no COM ports in this computer.");
@@ -1630,84 +1629,82 @@ namespace X8Pro
             else if (this.OpenSerialPort(this.serialPort1))
             {
                 this.bacomportbuffer = new byte[0];
-                str = "ABC";
-                if (!this.WriteToSerialPort(str))
+                if (!this.WriteToSerialPort("ABC"))
                 {
                     this.CloseSerialPort(this.serialPort1);
                 }
                 else
                 {
-                    string str2 = "";
+                    string stringversion1data = "";
                     for (int i = 1; i < 9; i++)
                     {
-                        str2 = str2 + this.stringcurrentdata.Substring((i - 1) * 8, 4);
+                        stringversion1data = stringversion1data + this.stringcurrentdata.Substring((i - 1) * 8, 4);
                     }
-                    byte[] batowrite = this.StringToByteArray(str2);
+                    byte[] batowrite = this.StringToByteArray(stringversion1data);
                     if (!this.WriteToSerialPort(batowrite, 0, batowrite.GetUpperBound(0) + 1))
                     {
                         this.CloseSerialPort(this.serialPort1);
                     }
                     else
                     {
-                        int num2 = 0;
-                        while ((num2 < 500) && (this.bacomportbuffer.Length < 0x22))
+                        int intwait = 0;
+                        while ((intwait < 500) && (this.bacomportbuffer.Length < 0x22))
                         {
-                            num2++;
+                            intwait++;
                             Application.DoEvents();
                             Thread.Sleep(10);
                             Application.DoEvents();
                         }
                         this.CloseSerialPort(this.serialPort1);
-                        bool flag = false;
+                        bool boolproceed = false;
                         if (0 == this.bacomportbuffer.Length)
                         {
                             this.MsgOut("Send Version 1 Settings", "There was no response.");
                         }
                         else
                         {
-                            string str3 = string.Concat(new object[] { "Bytes Sent (", batowrite.Length, "): ", this.ByteArrayToHexStringWithPad(batowrite).ToUpper(), "\r\n\r\n", "Bytes Received (", this.bacomportbuffer.Length, "): ", this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper(), "\r\n\r\n" });
+                            string stringbytes = "Bytes Sent (" + batowrite.Length + "): " + this.ByteArrayToHexStringWithPad(batowrite).ToUpper() + "\r\n\r\nBytes Received (" + this.bacomportbuffer.Length + "): " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper() + "\r\n\r\n";
                             if (0x22 != this.bacomportbuffer.Length)
                             {
-                                this.MsgOut("Send Version 1 Settings", "Incorrect Byte Count in Response!\r\n\r\n" + str3);
+                                this.MsgOut("Send Version 1 Settings", "Incorrect Byte Count in Response!\r\n\r\n" + stringbytes);
                             }
                             else
                             {
-                                byte[] array = this.ByteArraySubarray(this.bacomportbuffer, 1, 0x20);
-                                byte[] buffer3 = this.ByteArraySubarray(this.bacomportbuffer, 0x21, 1);
-                                byte[] checksum = new byte[] { this.GetByteChecksumV1(array) };
-                                if (checksum[0] != buffer3[0])
+                                byte[] badata = this.ByteArraySubarray(this.bacomportbuffer, 1, 0x20);
+                                byte[] bachecksumbyte = this.ByteArraySubarray(this.bacomportbuffer, 0x21, 1);
+                                byte[] baxorchecksum = new byte[] { this.GetByteChecksumV1(badata) };
+                                if (baxorchecksum[0] != bachecksumbyte[0])
                                 {
-                                    this.MsgOut("Send Version 1 Settings", string.Concat(new object[] { "Checksum error: HEX(XORChecksumOfBytes)=", this.ByteArrayToHexStringWithPad(checksum).ToUpper(), ", HEX(CheckumByte)=", this.ByteArrayToHexStringWithPad(buffer3).ToUpper(), "\r\n\r\n", str3 }));
+                                    this.MsgOut("Send Version 1 Settings", "Checksum error: HEX(XORChecksumOfBytes)=" + this.ByteArrayToHexStringWithPad(baxorchecksum).ToUpper() + ", HEX(CheckumByte)=" + this.ByteArrayToHexStringWithPad(bachecksumbyte).ToUpper() + "\r\n\r\n" + stringbytes);
                                 }
                                 else
                                 {
-                                    flag = true;
+                                    boolproceed = true;
                                 }
                             }
                         }
-                        if (flag)
+                        if (boolproceed)
                         {
                             if (!this.OpenSerialPort(this.serialPort1))
                             {
                                 return;
                             }
                             this.bacomportbuffer = new byte[0];
-                            str = "V";
-                            if (!this.WriteToSerialPort(str))
+                            if (!this.WriteToSerialPort("V"))
                             {
                                 this.CloseSerialPort(this.serialPort1);
                                 return;
                             }
-                            num2 = 0;
-                            while ((num2 < 250) && (this.bacomportbuffer.Length < 1))
+                            intwait = 0;
+                            while ((intwait < 250) && (this.bacomportbuffer.Length < 1))
                             {
-                                num2++;
+                                intwait++;
                                 Application.DoEvents();
                                 Thread.Sleep(10);
                                 Application.DoEvents();
                             }
                             this.CloseSerialPort(this.serialPort1);
-                            flag = false;
+                            boolproceed = false;
                             if (0 == this.bacomportbuffer.Length)
                             {
                                 this.MsgOut("Send Version 1 Settings", "Settings Verifed!");
@@ -1718,18 +1715,17 @@ namespace X8Pro
                             }
                             else
                             {
-                                flag = true;
+                                boolproceed = true;
                             }
                         }
-                        if (flag)
+                        if (boolproceed)
                         {
                             if (!this.OpenSerialPort(this.serialPort1))
                             {
                                 return;
                             }
                             this.bacomportbuffer = new byte[0];
-                            str = "DEF";
-                            if (!this.WriteToSerialPort(str))
+                            if (!this.WriteToSerialPort("DEF"))
                             {
                                 this.CloseSerialPort(this.serialPort1);
                                 return;
@@ -1740,35 +1736,35 @@ namespace X8Pro
                                 this.CloseSerialPort(this.serialPort1);
                                 return;
                             }
-                            num2 = 0;
-                            while ((num2 < 500) && (this.bacomportbuffer.Length < 0x42))
+                            intwait = 0;
+                            while ((intwait < 500) && (this.bacomportbuffer.Length < 0x42))
                             {
-                                num2++;
+                                intwait++;
                                 Application.DoEvents();
                                 Thread.Sleep(10);
                                 Application.DoEvents();
                             }
                             this.CloseSerialPort(this.serialPort1);
-                            flag = false;
+                            boolproceed = false;
                             if (0 == this.bacomportbuffer.Length)
                             {
                                 this.MsgOut("Send Version 2 Settings", "There was no response.");
                             }
                             else
                             {
-                                string str4 = string.Concat(new object[] { "Bytes Sent (", batowrite.Length, "): ", this.ByteArrayToHexStringWithPad(batowrite).ToUpper(), "\r\n\r\n", "Bytes Received (", this.bacomportbuffer.Length, "): ", this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper(), "\r\n\r\n" });
+                                string stringbytes = "Bytes Sent (" + batowrite.Length + "): " + this.ByteArrayToHexStringWithPad(batowrite).ToUpper() + "\r\n\r\nBytes Received (" + this.bacomportbuffer.Length + "): " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper() + "\r\n\r\n";
                                 if (0x42 != this.bacomportbuffer.Length)
                                 {
-                                    this.MsgOut("Send Version 2 Settings", "Incorrect Byte Count in Response!\r\n\r\n" + str4);
+                                    this.MsgOut("Send Version 2 Settings", "Incorrect Byte Count in Response!\r\n\r\n" + stringbytes);
                                 }
                                 else
                                 {
-                                    byte[] buffer4 = this.ByteArraySubarray(this.bacomportbuffer, 1, 0x40);
-                                    byte[] buffer5 = this.ByteArraySubarray(this.bacomportbuffer, 0x41, 1);
-                                    byte[] buffer6 = new byte[] { this.GetByteChecksumV1(buffer4) };
-                                    if (buffer6[0] != buffer5[0])
+                                    byte[] badata = this.ByteArraySubarray(this.bacomportbuffer, 1, 0x40);
+                                    byte[] bachecksumbyte = this.ByteArraySubarray(this.bacomportbuffer, 0x41, 1);
+                                    byte[] baxorchecksum = new byte[] { this.GetByteChecksumV1(badata) };
+                                    if (baxorchecksum[0] != bachecksumbyte[0])
                                     {
-                                        this.MsgOut("Send Version 2 Settings", string.Concat(new object[] { "Checksum error: HEX(XORChecksumOfBytes)=", this.ByteArrayToHexStringWithPad(buffer6).ToUpper(), ", HEX(CheckumByte)=", this.ByteArrayToHexStringWithPad(buffer5).ToUpper(), "\r\n\r\n", str4 }));
+                                        this.MsgOut("Send Version 2 Settings", "Checksum error: HEX(XORChecksumOfBytes)=" + this.ByteArrayToHexStringWithPad(baxorchecksum).ToUpper() + ", HEX(CheckumByte)=" + this.ByteArrayToHexStringWithPad(bachecksumbyte).ToUpper() + "\r\n\r\n" + stringbytes);
                                     }
                                     else
                                     {
@@ -1776,32 +1772,31 @@ namespace X8Pro
                                     }
                                 }
                             }
-                            bool flag2 = false;
+                            bool boolestopfunction = false;
                             for (int j = 0; (j < 8) && (((j * 8) + 1) < this.bacomportbuffer.Length); j++)
                             {
-                                int num5 = this.bacomportbuffer[(j * 8) + 1];
-                                if (((num5 & 0x10) > 0) && (num5 > 0x10))
+                                int intfunction = this.bacomportbuffer[(j * 8) + 1];
+                                if (((intfunction & 0x10) > 0) && (intfunction > 0x10))
                                 {
-                                    flag2 = true;
+                                    boolestopfunction = true;
                                 }
                             }
-                            if (flag2)
+                            if (boolestopfunction)
                             {
                                 if (!this.OpenSerialPort(this.serialPort1))
                                 {
                                     return;
                                 }
                                 this.bacomportbuffer = new byte[0];
-                                str = "Q";
-                                if (!this.WriteToSerialPort(str))
+                                if (!this.WriteToSerialPort("Q"))
                                 {
                                     this.CloseSerialPort(this.serialPort1);
                                     return;
                                 }
-                                num2 = 0;
-                                while ((num2 < 250) && (this.bacomportbuffer.Length < 1))
+                                intwait = 0;
+                                while ((intwait < 250) && (this.bacomportbuffer.Length < 1))
                                 {
-                                    num2++;
+                                    intwait++;
                                     Application.DoEvents();
                                     Thread.Sleep(10);
                                     Application.DoEvents();
@@ -1821,153 +1816,149 @@ namespace X8Pro
 
         public void GetSettings()
         {
-            string str = "";
             if (0 == this.combocomport.Items.Count)
             {
                 this.MsgOut("Get Settings", "There are no COM ports in this computer.");
             }
             else
             {
-                bool flag = false;
-                bool flag2 = false;
-                bool flag3 = false;
-                string str2 = "";
-                int num = 0;
-                int num2 = this.PromptToSaveChanges();
-                if (1 == num2)
+                bool boolversion3 = false;
+                bool boololderversion = false;
+                bool boolproceed = false;
+                string stringmessage = "";
+                int intwait = 0;
+                int intanswer = this.PromptToSaveChanges();
+                if (1 == intanswer)
                 {
                     this.saveFileToolStripMenuItem_Click(null, null);
-                    flag3 = true;
+                    boolproceed = true;
                 }
-                else if (2 == num2)
+                else if (2 == intanswer)
                 {
-                    flag3 = true;
+                    boolproceed = true;
                 }
-                if (flag3)
+                if (boolproceed)
                 {
                     if (!this.OpenSerialPort(this.serialPort1))
                     {
                         return;
                     }
                     this.bacomportbuffer = new byte[0];
-                    str = "W";
-                    if (!this.WriteToSerialPort(str))
+                    if (!this.WriteToSerialPort("W"))
                     {
                         this.CloseSerialPort(this.serialPort1);
                         return;
                     }
-                    num = 0;
-                    while ((num < 250) && (this.bacomportbuffer.Length < 1))
+                    intwait = 0;
+                    while ((intwait < 250) && (this.bacomportbuffer.Length < 1))
                     {
-                        num++;
+                        intwait++;
                         Application.DoEvents();
                         Thread.Sleep(10);
                         Application.DoEvents();
                     }
                     this.CloseSerialPort(this.serialPort1);
-                    flag = false;
+                    boolversion3 = false;
                     if (0 == this.bacomportbuffer.Length)
                     {
-                        flag2 = true;
+                        boololderversion = true;
                     }
                     else if (1 != this.bacomportbuffer.Length)
                     {
-                        str2 = "Error 3501: Incorrect Byte Count in Version 3 Status Response: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
-                        str2 = str2 + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
-                        this.MsgOut("Get Settings Request V3", str2);
+                        stringmessage = "Error 3501: Incorrect Byte Count in Version 3 Status Response: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
+                        stringmessage = stringmessage + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
+                        this.MsgOut("Get Settings Request V3", stringmessage);
                     }
                     else
                     {
-                        flag = true;
+                        boolversion3 = true;
                     }
-                    if (flag2)
+                    if (boololderversion)
                     {
                         if (!this.OpenSerialPort(this.serialPort1))
                         {
                             return;
                         }
                         this.bacomportbuffer = new byte[0];
-                        str = "V";
-                        if (!this.WriteToSerialPort(str))
+                        if (!this.WriteToSerialPort("V"))
                         {
                             this.CloseSerialPort(this.serialPort1);
                             return;
                         }
-                        num = 0;
-                        while ((num < 250) && (this.bacomportbuffer.Length < 1))
+                        intwait = 0;
+                        while ((intwait < 250) && (this.bacomportbuffer.Length < 1))
                         {
-                            num++;
+                            intwait++;
                             Application.DoEvents();
                             Thread.Sleep(10);
                             Application.DoEvents();
                         }
                         this.CloseSerialPort(this.serialPort1);
-                        flag = false;
+                        boolversion3 = false;
                         if (0 == this.bacomportbuffer.Length)
                         {
-                            str2 = "Error 2500: No Response from X8Pro .. either there is a connection problem, OR\r\nthe software in the the X8Pro does not support the 'Get Settings' command.\r\n\r\nCheck the X8Pro connections and try again.";
-                            this.MsgOut("Get Settings Request V2", str2);
+                            stringmessage = "Error 2500: No Response from X8Pro .. either there is a connection problem, OR\r\nthe software in the the X8Pro does not support the 'Get Settings' command.\r\n\r\nCheck the X8Pro connections and try again.";
+                            this.MsgOut("Get Settings Request V2", stringmessage);
                         }
                         else if (1 != this.bacomportbuffer.Length)
                         {
-                            str2 = "Error 2501: Incorrect Byte Count in Version 2 Status Response: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
-                            str2 = str2 + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
-                            this.MsgOut("Get Settings Request V2", str2);
+                            stringmessage = "Error 2501: Incorrect Byte Count in Version 2 Status Response: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
+                            stringmessage = stringmessage + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
+                            this.MsgOut("Get Settings Request V2", stringmessage);
                         }
                         else
                         {
-                            str2 = "Error 2502: Version 2 of the X8 Receiver does not support the 'Get Settings' command.";
-                            this.MsgOut("Get Settings Request V2", str2);
+                            stringmessage = "Error 2502: Version 2 of the X8 Receiver does not support the 'Get Settings' command.";
+                            this.MsgOut("Get Settings Request V2", stringmessage);
                         }
                     }
-                    else if (flag)
+                    else if (boolversion3)
                     {
                         if (!this.OpenSerialPort(this.serialPort1))
                         {
                             return;
                         }
                         this.bacomportbuffer = new byte[0];
-                        str = "GHI";
-                        if (!this.WriteToSerialPort(str))
+                        if (!this.WriteToSerialPort("GHI"))
                         {
                             this.CloseSerialPort(this.serialPort1);
                             return;
                         }
-                        num = 0;
-                        while ((num < 500) && (this.bacomportbuffer.Length < 0x41))
+                        intwait = 0;
+                        while ((intwait < 500) && (this.bacomportbuffer.Length < 0x41))
                         {
-                            num++;
+                            intwait++;
                             Application.DoEvents();
                             Thread.Sleep(10);
                             Application.DoEvents();
                         }
                         this.CloseSerialPort(this.serialPort1);
-                        flag = false;
+                        boolversion3 = false;
                         if (0 == this.bacomportbuffer.Length)
                         {
-                            str2 = "Error 3503: There was no response to the V3 GetSettings Command.\r\n\r\nCheck the X8Pro connections and try again.";
-                            this.MsgOut("Get Settings Request V3", str2);
+                            stringmessage = "Error 3503: There was no response to the V3 GetSettings Command.\r\n\r\nCheck the X8Pro connections and try again.";
+                            this.MsgOut("Get Settings Request V3", stringmessage);
                         }
                         else if (0x41 != this.bacomportbuffer.Length)
                         {
-                            str2 = "Error 3504: Incorrect Byte Count in Version 3 Get Settings Request: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
-                            str2 = str2 + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
-                            this.MsgOut("Get Settings Request V3", str2);
+                            stringmessage = "Error 3504: Incorrect Byte Count in Version 3 Get Settings Request: " + this.bacomportbuffer.Length.ToString() + " byte(s).\r\n\r\n";
+                            stringmessage = stringmessage + "  " + this.ByteArrayToHexStringWithPad(this.bacomportbuffer).ToUpper();
+                            this.MsgOut("Get Settings Request V3", stringmessage);
                         }
                         else
                         {
-                            byte[] array = this.ByteArraySubarray(this.bacomportbuffer, 0, 0x40);
-                            byte[] buffer3 = this.ByteArraySubarray(this.bacomportbuffer, 0x40, 1);
-                            byte[] checksum = new byte[] { this.GetByteChecksumV1(array) };
-                            if (checksum[0] != buffer3[0])
+                            byte[] badata = this.ByteArraySubarray(this.bacomportbuffer, 0, 0x40);
+                            byte[] bachecksumbyte = this.ByteArraySubarray(this.bacomportbuffer, 0x40, 1);
+                            byte[] baxorchecksum = new byte[] { this.GetByteChecksumV1(badata) };
+                            if (baxorchecksum[0] != bachecksumbyte[0])
                             {
-                                str2 = "Error 3505: Checksum error: HEX(XORChecksumOfBytes)=" + this.ByteArrayToHexStringWithPad(checksum).ToUpper() + ", HEX(CheckumByte)=" + this.ByteArrayToHexStringWithPad(buffer3).ToUpper();
-                                this.MsgOut("Get Settings Request V3", str2);
+                                stringmessage = "Error 3505: Checksum error: HEX(XORChecksumOfBytes)=" + this.ByteArrayToHexStringWithPad(baxorchecksum).ToUpper() + ", HEX(CheckumByte)=" + this.ByteArrayToHexStringWithPad(bachecksumbyte).ToUpper();
+                                this.MsgOut("Get Settings Request V3", stringmessage);
                             }
                             else
                             {
                                 this.LineOut("Reading V3 Settings, please wait ..");
-                                string stringsettings = this.ByteArrayToString(array);
+                                string stringsettings = this.ByteArrayToString(badata);
                                 this.LoadSettingsFromString(ref stringsettings);
                                 if (64 == stringsettings.Length)
                                 {
@@ -1979,8 +1970,8 @@ namespace X8Pro
                                 }
                                 else
                                 {
-                                    str2 = "Error 3506: LoadSettingsFromString() Length Error";
-                                    this.MsgOut("Get Version 3 Settings", str2);
+                                    stringmessage = "Error 3506: LoadSettingsFromString() Length Error";
+                                    this.MsgOut("Get Version 3 Settings", stringmessage);
                                 }
                             }
                         }
