@@ -108,12 +108,12 @@ namespace X8Pro
         {
             this.InitializeComponent();
             this.VerifyAndCreateAppDataFolders();
-            string str = Application.ExecutablePath + "-" + this.GetThisComputerName().ToLower() + ".ini";
+            string stringoldinifile = Application.ExecutablePath + "-" + this.GetThisComputerName().ToLower() + ".ini";
             string applicationSettingsFilePath = this.GetApplicationSettingsFilePath();
             FileInfo fiexistingfile = new FileInfo(applicationSettingsFilePath);
             if (!fiexistingfile.Exists)
             {
-                FileInfo fitodelete = new FileInfo(str);
+                FileInfo fitodelete = new FileInfo(stringoldinifile);
                 if (fitodelete.Exists)
                 {
                     this.CopyFileInfo(fitodelete, applicationSettingsFilePath, false);
@@ -794,20 +794,20 @@ namespace X8Pro
             {
                 if (this.stringlastcomport.Length > 0)
                 {
-                    int num = -1;
-                    int num2 = -1;
+                    int intfound = -1;
+                    int intindex = -1;
                     foreach (string str in this.combocomport.Items)
                     {
-                        num2++;
+                        intindex++;
                         if (this.stringlastcomport.ToUpper().CompareTo(str.ToUpper()) == 0)
                         {
-                            num = num2;
+                            intfound = intindex;
                             break;
                         }
                     }
-                    if (num > -1)
+                    if (intfound > -1)
                     {
-                        this.combocomport.SelectedIndex = num;
+                        this.combocomport.SelectedIndex = intfound;
                     }
                     else
                     {
@@ -831,21 +831,21 @@ namespace X8Pro
                 bool boolshutdownprogram = false;
                 if (!this.SkipInitialUpdateFlagFileExists())
                 {
-                    bool flag = false;
+                    bool boolcheckforupdate = false;
                     this.stringlastupdatecheck = this.GetAppSetting("LastUpdateCheck", "");
                     if (this.IsDate(this.stringlastupdatecheck))
                     {
                         DateTime time = this.ReturnValidDateTime(this.stringlastupdatecheck);
                         if (DateTime.Now > time.AddHours(168.0))
                         {
-                            flag = true;
+                            boolcheckforupdate = true;
                         }
                     }
                     else
                     {
-                        flag = true;
+                        boolcheckforupdate = true;
                     }
-                    if (flag && this.CheckForApplicationUpdate(true, "https://www.controls.example/SupportDocs/x8pro-version.txt", "", ref boolshutdownprogram))
+                    if (boolcheckforupdate && this.CheckForApplicationUpdate(true, "https://www.controls.example/SupportDocs/x8pro-version.txt", "", ref boolshutdownprogram))
                     {
                         this.label_updateavailable.Visible = true;
                     }
@@ -859,13 +859,13 @@ namespace X8Pro
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            int num = this.PromptToSaveChanges();
-            if (1 == num)
+            int intanswer = this.PromptToSaveChanges();
+            if (1 == intanswer)
             {
                 e.Cancel = true;
                 this.saveFileToolStripMenuItem_Click(null, null);
             }
-            else if (3 == num)
+            else if (3 == intanswer)
             {
                 e.Cancel = true;
             }
@@ -879,7 +879,7 @@ namespace X8Pro
                 this.combocomport.Items.Add(str);
             }
             this.stringlastcomport = this.GetAppSetting("LastCOMPort", "");
-            bool flag = false;
+            bool boolloaddefaults = false;
             this.stringmessagetitle = "X8 Pro Utility " + this.GetApplicationVersionString();
             this.Text = this.stringmessagetitle;
             string appSetting = this.GetAppSetting("LastFile", "");
@@ -894,14 +894,14 @@ namespace X8Pro
                 }
                 else
                 {
-                    flag = true;
+                    boolloaddefaults = true;
                 }
             }
             else
             {
-                flag = true;
+                boolloaddefaults = true;
             }
-            if (flag)
+            if (boolloaddefaults)
             {
                 this.labelfile.Text = "{none}";
                 this.loadDefaultsToolStripMenuItem_Click(null, null);
@@ -930,7 +930,7 @@ namespace X8Pro
 
         public bool CheckForApplicationUpdate(bool boolsilent, string stringversionfile, string stringinstallfile, ref bool boolshutdownprogram)
         {
-            bool flag = false;
+            bool boolupdateavailable = false;
             try
             {
                 this.SaveAppSetting("LastUpdateCheck", DateTime.Now.ToString());
@@ -957,13 +957,13 @@ namespace X8Pro
                 reader.Close();
                 responseStream.Close();
                 response.Close();
-                bool flag3 = false;
-                string[] strArray = strVersionLatest.Split('.');
-                if (strArray.Length != 4)
+                bool boolnewerversion = false;
+                string[] stringparts = strVersionLatest.Split('.');
+                if (stringparts.Length != 4)
                 {
                     throw new FormatException("Unexpected version format: " + strVersionLatest);
                 }
-                foreach (string strPart in strArray)
+                foreach (string strPart in stringparts)
                 {
                     if (strPart.Length == 0)
                     {
@@ -977,45 +977,45 @@ namespace X8Pro
                         }
                     }
                 }
-                int num = int.Parse(strArray[0], NumberStyles.Any);
-                int num2 = int.Parse(strArray[1], NumberStyles.Any);
-                int num3 = int.Parse(strArray[2], NumberStyles.Any);
-                int num4 = int.Parse(strArray[3], NumberStyles.Any);
+                int intmajor = int.Parse(stringparts[0], NumberStyles.Any);
+                int intminor = int.Parse(stringparts[1], NumberStyles.Any);
+                int intbuild = int.Parse(stringparts[2], NumberStyles.Any);
+                int intrevision = int.Parse(stringparts[3], NumberStyles.Any);
                 Version version = Assembly.GetExecutingAssembly().GetName().Version;
-                if (num > version.Major)
+                if (intmajor > version.Major)
                 {
-                    flag3 = true;
+                    boolnewerversion = true;
                 }
-                if ((num == version.Major) && (num2 > version.Minor))
+                if ((intmajor == version.Major) && (intminor > version.Minor))
                 {
-                    flag3 = true;
+                    boolnewerversion = true;
                 }
-                if ((num == version.Major) && (num2 == version.Minor) && (num3 > version.Build))
+                if ((intmajor == version.Major) && (intminor == version.Minor) && (intbuild > version.Build))
                 {
-                    flag3 = true;
+                    boolnewerversion = true;
                 }
-                if ((num == version.Major) && (num2 == version.Minor) && (num3 == version.Build) && (num4 > version.Revision))
+                if ((intmajor == version.Major) && (intminor == version.Minor) && (intbuild == version.Build) && (intrevision > version.Revision))
                 {
-                    flag3 = true;
+                    boolnewerversion = true;
                 }
-                if (flag3 && !boolsilent)
+                if (boolnewerversion && !boolsilent)
                 {
                     string text = "There is a newer version of the application available - do you want to download and install it at this time?\r\n\r\nFollow the prompts in the web browser as necessary to download and install the updated application.  A reboot may be necessary if files to be updated are in use during the install.";
                     if (MessageBox.Show(text, "Check for Application Update", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
-                        string str5 = stringinstallfile + strVersionLatest + ".msi";
-                        str5 = str5.Replace("\n", "");
-                        str5 = str5.Replace("\r", "");
-                        Process.Start("iexplore.exe", str5);
+                        string stringinstaller = stringinstallfile + strVersionLatest + ".msi";
+                        stringinstaller = stringinstaller.Replace("\n", "");
+                        stringinstaller = stringinstaller.Replace("\r", "");
+                        Process.Start("iexplore.exe", stringinstaller);
                         this.LineOut("Check For Application Update, Shutting down the program....");
                         boolshutdownprogram = true;
                     }
-                    flag = true;
+                    boolupdateavailable = true;
                 }
-                else if (flag3 && boolsilent)
+                else if (boolnewerversion && boolsilent)
                 {
                     this.LineOut("Check For Application Update, There is a newer version available.");
-                    flag = true;
+                    boolupdateavailable = true;
                 }
                 else
                 {
@@ -1023,7 +1023,7 @@ namespace X8Pro
                     {
                         this.MsgOut("Check For Application Update", "Your version is up to date.");
                     }
-                    flag = false;
+                    boolupdateavailable = false;
                 }
             }
             catch (Exception exception)
@@ -1036,9 +1036,9 @@ namespace X8Pro
                 {
                     this.LineOut("CheckForApplicationUpdate, stringversionfile = " + stringversionfile + "\r\nstringinstallfile = " + stringinstallfile, exception);
                 }
-                flag = false;
+                boolupdateavailable = false;
             }
-            return flag;
+            return boolupdateavailable;
         }
 
         public bool CopyFileInfo(FileInfo fiexistingfile, string stringnewfile, bool booloverwrite)
@@ -2789,15 +2789,15 @@ namespace X8Pro
         {
             if (!this.boolindoselection)
             {
-                int num = (this.intcurrentitem - 1) * 8;
-                bool flag = false;
+                int intoffset = (this.intcurrentitem - 1) * 8;
+                bool boolestop = false;
                 if (this.radioestoponly.Checked)
                 {
-                    flag = true;
+                    boolestop = true;
                 }
                 else if (this.radioestopandfunction.Checked)
                 {
-                    flag = true;
+                    boolestop = true;
                 }
                 else if (!this.radiofunctiononly.Checked)
                 {
@@ -2805,7 +2805,7 @@ namespace X8Pro
                 }
                 this.LineOut("UpdateCurrent: CURRENT DATA ...");
                 this.DebugHexString(this.stringcurrentdata);
-                int num2 = flag ? (intnewcmd | 0x10) : (intnewcmd & 0xef);
+                int intcommand = boolestop ? (intnewcmd | 0x10) : (intnewcmd & 0xef);
                 if (64 == this.stringcurrentdata.Length)
                 {
                     switch (intnewcmd)
@@ -2820,7 +2820,7 @@ namespace X8Pro
                         case 0x18:
                         case 0x1c:
                         case 0x1f:
-                            this.ReplaceChars(num, 8, Chr(num2) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0));
+                            this.ReplaceChars(intoffset, 8, Chr(intcommand) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0) + Chr(0));
                             break;
 
                         case 2:
@@ -2836,17 +2836,17 @@ namespace X8Pro
                         case 0xee:
                         case 0xfe:
                         {
-                            int num3 = this.GetMinMaxAscFromDisplay(this.numericminimum1.Value);
-                            int num4 = this.GetMinMaxAscFromDisplay(this.numericmaximum1.Value);
-                            int num5 = this.GetRampTimeAscFromDisplay(this.numericramptime1.Value);
-                            int num6 = this.GetRampDelayAscFromDisplay(this.numericrampdelay1.Value);
-                            int intnewval = this.GetBumpTimeAscFromDisplay(this.numericbumptime.Value);
-                            this.ReplaceChars(num, 8, Chr(num2) + Chr(num3) + Chr(num4) + Chr(num5) + Chr(num6) + Chr(intnewval) + Chr(0) + Chr(0));
+                            int intminimum = this.GetMinMaxAscFromDisplay(this.numericminimum1.Value);
+                            int intmaximum = this.GetMinMaxAscFromDisplay(this.numericmaximum1.Value);
+                            int intramptime = this.GetRampTimeAscFromDisplay(this.numericramptime1.Value);
+                            int intrampdelay = this.GetRampDelayAscFromDisplay(this.numericrampdelay1.Value);
+                            int intbumptime = this.GetBumpTimeAscFromDisplay(this.numericbumptime.Value);
+                            this.ReplaceChars(intoffset, 8, Chr(intcommand) + Chr(intminimum) + Chr(intmaximum) + Chr(intramptime) + Chr(intrampdelay) + Chr(intbumptime) + Chr(0) + Chr(0));
                             break;
                         }
                         default:
                             this.LineOut("intnewcmd = " + intnewcmd.ToString() + "?? HOW THE HELL DID IT GET HERE");
-                            this.ReplaceChars(num, 8, this.GetDefaultSettingString());
+                            this.ReplaceChars(intoffset, 8, this.GetDefaultSettingString());
                             break;
                     }
                 }
@@ -3329,25 +3329,25 @@ namespace X8Pro
 
         private int PromptToSaveChanges()
         {
-            int num = 2;
+            int intanswer = 2;
             if (this.stringcurrentdata.CompareTo(this.stringnewdata) != 0)
             {
                 string text = "The settings have changed, do you want to save the current settings?";
                 DialogResult result = MessageBox.Show(text, "Save Changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                 if (result == DialogResult.Yes)
                 {
-                    num = 1;
+                    intanswer = 1;
                 }
                 else if (result == DialogResult.No)
                 {
-                    num = 2;
+                    intanswer = 2;
                 }
                 if (result == DialogResult.Cancel)
                 {
-                    num = 3;
+                    intanswer = 3;
                 }
             }
-            return num;
+            return intanswer;
         }
 
         private void openUsersGuideToolStripMenuItem_Click(object sender, EventArgs e)
@@ -3372,18 +3372,18 @@ namespace X8Pro
         private void loadDefaultsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.LineOut("<DEFAULTS>");
-            bool flag = false;
-            int num = this.PromptToSaveChanges();
-            if (1 == num)
+            bool boolproceed = false;
+            int intanswer = this.PromptToSaveChanges();
+            if (1 == intanswer)
             {
                 this.saveFileToolStripMenuItem_Click(null, null);
-                flag = true;
+                boolproceed = true;
             }
-            else if (2 == num)
+            else if (2 == intanswer)
             {
-                flag = true;
+                boolproceed = true;
             }
-            if (flag)
+            if (boolproceed)
             {
                 this.stringcurrentdata = this.GetDefaultSettingString();
                 this.LineOut("CURRENT DATA FROM DEFAULT - 4");
@@ -3414,18 +3414,18 @@ namespace X8Pro
         private void openFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.LineOut("<OPEN>");
-            bool flag = false;
-            int num = this.PromptToSaveChanges();
-            if (1 == num)
+            bool boolproceed = false;
+            int intanswer = this.PromptToSaveChanges();
+            if (1 == intanswer)
             {
                 this.saveFileToolStripMenuItem_Click(null, null);
-                flag = true;
+                boolproceed = true;
             }
-            else if (2 == num)
+            else if (2 == intanswer)
             {
-                flag = true;
+                boolproceed = true;
             }
-            if (flag && this.BrowseForOpenFile())
+            if (boolproceed && this.BrowseForOpenFile())
             {
                 this.LineOut("Open '" + this.stringfiletoopen + "'");
                 this.stringcurrentfile = this.stringfiletoopen;
