@@ -1125,11 +1125,11 @@ namespace X8Pro
         public string GetFunctionDescription(string stringdata, int intitem)
         {
             string str = "";
-            int num = (intitem - 1) * 8;
+            int intoffset = (intitem - 1) * 8;
             string stringin = "";
             if (64 == stringdata.Length)
             {
-                stringin = stringdata.Substring(num, 1);
+                stringin = stringdata.Substring(intoffset, 1);
                 switch (this.Asc(stringin))
                 {
                     case 0:
@@ -1230,22 +1230,22 @@ namespace X8Pro
 
         public byte GetByteChecksumV1(byte[] sSend)
         {
-            byte num = 0;
-            foreach (byte num2 in sSend)
+            byte bytechecksum = 0;
+            foreach (byte bytein in sSend)
             {
-                num = (byte)(num ^ num2);
+                bytechecksum = (byte)(bytechecksum ^ bytein);
             }
-            return num;
+            return bytechecksum;
         }
 
         public int GetFunctionInteger()
         {
-            int num = (this.intcurrentitem - 1) * 8;
+            int intoffset = (this.intcurrentitem - 1) * 8;
             int intvalue;
             if (64 == this.stringcurrentdata.Length)
 
             {
-                intvalue = this.Asc(this.stringcurrentdata.Substring(num, 1));
+                intvalue = this.Asc(this.stringcurrentdata.Substring(intoffset, 1));
             }
             else
             {
@@ -2883,7 +2883,7 @@ namespace X8Pro
         public void SetOptionsForItem(int intitem)
         {
             int num;
-            bool flag = false;
+            bool boolramped = false;
             if (intitem >= 1)
             {
                 if (intitem <= 8)
@@ -2915,7 +2915,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 3:
@@ -2955,7 +2955,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0x13:
@@ -2991,7 +2991,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0x5e:
@@ -3007,7 +3007,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 110:
@@ -3023,7 +3023,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0x7e:
@@ -3039,7 +3039,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 130:
@@ -3055,7 +3055,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0x92:
@@ -3071,7 +3071,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0xce:
@@ -3087,7 +3087,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0xde:
@@ -3103,7 +3103,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0xee:
@@ -3119,7 +3119,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             case 0xfe:
@@ -3135,7 +3135,7 @@ namespace X8Pro
                                 this.numericrampdelay1.Value = this.GetRampDelayDisplayFromAsc((decimal)this.Asc(stringin));
                                 stringin = this.stringcurrentdata.Substring(num + 5, 1);
                                 this.numericbumptime.Value = this.GetBumpTimeDisplayFromAsc((decimal)this.Asc(stringin));
-                                flag = true;
+                                boolramped = true;
                                 break;
 
                             default:
@@ -3145,7 +3145,7 @@ namespace X8Pro
                     }
                 }
             }
-            if (flag)
+            if (boolramped)
             {
                 this.EnableControls(true, 1);
                 this.EnableControls(true, 2);
@@ -3230,7 +3230,6 @@ namespace X8Pro
         {
             string stringFunction = "BrowseForSaveFile";
             string str2 = "";
-            string str3 = "";
             bool flag = false;
             this.stringfiletosave = "";
             try
@@ -3243,11 +3242,10 @@ namespace X8Pro
             }
             try
             {
-                str3 = this.stringcurrentfile;
                 this.saveFileDialog1.Reset();
-                if (str3.Length > 0)
+                if (this.stringcurrentfile.Length > 0)
                 {
-                    FileInfo info = new FileInfo(str3);
+                    FileInfo info = new FileInfo(this.stringcurrentfile);
                     this.saveFileDialog1.InitialDirectory = info.DirectoryName;
                     this.saveFileDialog1.FileName = info.Name;
                 }
@@ -3279,7 +3277,6 @@ namespace X8Pro
         {
             string stringFunction = "BrowseForOpenFile";
             string str2 = "";
-            string str3 = "";
             bool flag = false;
             this.stringfiletoopen = "";
             try
@@ -3292,11 +3289,10 @@ namespace X8Pro
             }
             try
             {
-                str3 = this.stringcurrentfile;
                 this.openFileDialog1.Reset();
-                if (str3.Length > 0)
+                if (this.stringcurrentfile.Length > 0)
                 {
-                    FileInfo info = new FileInfo(str3);
+                    FileInfo info = new FileInfo(this.stringcurrentfile);
                     this.openFileDialog1.InitialDirectory = info.DirectoryName;
                     this.openFileDialog1.FileName = info.Name;
                 }
@@ -3353,7 +3349,6 @@ namespace X8Pro
         private void openUsersGuideToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string applicationFolder = this.GetApplicationFolder();
-            string str2 = "";
             this.openFileDialog1.Reset();
             this.openFileDialog1.InitialDirectory = applicationFolder;
             this.openFileDialog1.FileName = "";
@@ -3364,8 +3359,7 @@ namespace X8Pro
             this.openFileDialog1.AddExtension = false;
             if (DialogResult.Cancel != this.openFileDialog1.ShowDialog())
             {
-                str2 = this.openFileDialog1.FileName;
-                this.ShellProgram("\"" + str2 + "\"", "");
+                this.ShellProgram("\"" + this.openFileDialog1.FileName + "\"", "");
             }
         }
 
