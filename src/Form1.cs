@@ -1243,7 +1243,6 @@ namespace X8Pro
             int intoffset = (this.intcurrentitem - 1) * 8;
             int intvalue;
             if (64 == this.stringcurrentdata.Length)
-
             {
                 intvalue = this.Asc(this.stringcurrentdata.Substring(intoffset, 1));
             }
